@@ -286,7 +286,7 @@ public class UIStartGame : MonoBehaviour {
 			indexnext = 0.25f;
 		} else if (Mathf.Round (myScrollRect.horizontalNormalizedPosition * 100) / 100 < 0.5) {
 			indexnext = 0.5f;
-		} else if (Mathf.Round (myScrollRect.horizontalNormalizedPosition * 100) / 100 < 0.65) {
+		} else if (Mathf.Round (myScrollRect.horizontalNormalizedPosition * 100) / 100 < 0.65f) {
 			indexnext = 0.65f;
 		} else if (Mathf.Round (myScrollRect.horizontalNormalizedPosition * 100) / 100 < 0.85) {
 			indexnext = 0.85f;
@@ -307,7 +307,7 @@ public class UIStartGame : MonoBehaviour {
 	{
 		indexdown = Mathf.Round (myScrollRect.horizontalNormalizedPosition * 100) / 100;
 
-		if (Mathf.Round (myScrollRect.horizontalNormalizedPosition * 100) / 100 <= 0.09) {
+		if (Mathf.Round (myScrollRect.horizontalNormalizedPosition * 100) / 100 <= 0.09f) {
 			indexdown = 0;
 		} else if (Mathf.Round (myScrollRect.horizontalNormalizedPosition * 100) / 100 <= 0.25) {
 			indexdown = 0.09f;
@@ -315,7 +315,7 @@ public class UIStartGame : MonoBehaviour {
 			indexdown = 0.25f;
 		} else if (Mathf.Round (myScrollRect.horizontalNormalizedPosition * 100) / 100 <= 0.65) {
 			indexdown = 0.5f;
-		} else if (Mathf.Round (myScrollRect.horizontalNormalizedPosition * 100) / 100 <= 0.85) {
+		} else if (Mathf.Round (myScrollRect.horizontalNormalizedPosition * 100) / 100 <= 0.85f) {
 			indexdown = 0.65f;
 		} else if (Mathf.Round (myScrollRect.horizontalNormalizedPosition * 100) / 100 <= 1) {
 			indexdown = 0.85f;
@@ -1431,6 +1431,7 @@ public class UIStartGame : MonoBehaviour {
 	public void BoomUnlock() {
 		if (PlayerPrefs.GetInt ("coinsum") >= int.Parse(BoomUnlocText.text.ToString())) {
 			PlayerPrefs.SetInt ("coinsum", PlayerPrefs.GetInt ("coinsum") - int.Parse(BoomUnlocText.text.ToString()));
+			SetCoinSum ();
 
 			PlayerPrefs.SetInt ("boomunlock", 1);
 			PlayerPrefs.Save ();
@@ -1444,6 +1445,7 @@ public class UIStartGame : MonoBehaviour {
 	public void FireUnlock() {
 		if (PlayerPrefs.GetInt ("coinsum") >= int.Parse(FireUnlocText.text.ToString())) {
 			PlayerPrefs.SetInt ("coinsum", PlayerPrefs.GetInt ("coinsum") - int.Parse(FireUnlocText.text.ToString()));
+			SetCoinSum ();
 
 			PlayerPrefs.SetInt ("fireunlock", 1);
 			PlayerPrefs.Save ();
@@ -1457,6 +1459,7 @@ public class UIStartGame : MonoBehaviour {
 	public void TulanhUnlock() {
 		if (PlayerPrefs.GetInt ("coinsum") >= int.Parse(TulanhUnlocText.text.ToString())) {
 			PlayerPrefs.SetInt ("coinsum", PlayerPrefs.GetInt ("coinsum") - int.Parse(TulanhUnlocText.text.ToString()));
+			SetCoinSum ();
 			PlayerPrefs.SetInt ("tulanhunlock", 1);
 			PlayerPrefs.Save ();
 
