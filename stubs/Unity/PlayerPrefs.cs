@@ -37,7 +37,6 @@ namespace UnityEngine
         public static int GetInt(string key) => Prefs.TryGetValue(key, out int value) ? value : 0;
         public static void SetInt(string key, int value) => Prefs[key] = value;
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
-        public static void DeleteAll() => Prefs.Clear();
         public static void Save() => File.WriteAllLines(Path, Prefs.Select(p => p.Key + "=" + p.Value));
     }
 }
