@@ -11,7 +11,7 @@ using SA.Common.Pattern;
 
 public class AndroidInAppPurchaseManager : Singleton<AndroidInAppPurchaseManager>
 {
-    const int OK = 0, NOT_PAID = 1, ITEM_ALREADY_OWNED = 7, ITEM_NOT_OWNED = 8;
+    const int OK = 0, NOT_PAID = 1, ITEM_NOT_OWNED = 8;
 
     public static event Action<BillingResult> ActionBillingSetupFinished = delegate { };
     public static event Action<BillingResult> ActionRetrieveProducsFinished = delegate { };
@@ -45,12 +45,9 @@ public class AndroidInAppPurchaseManager : Singleton<AndroidInAppPurchaseManager
         {
             ActionProductPurchased(new BillingResult(NOT_PAID, "Payment not made"));
         }
-        else if (!Inventory.owned.Add(SKU))
-        {
-            ActionProductPurchased(new BillingResult(ITEM_ALREADY_OWNED, "Item already owned"));
-        }
         else
         {
+            Inventory.owned.Add(SKU);
             ActionProductPurchased(new BillingResult(OK, "Purchased", new GooglePurchaseTemplate { SKU = SKU }));
         }
     }
