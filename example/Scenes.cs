@@ -73,7 +73,7 @@ public static class Scenes
             for (int i = 1; i <= 5; i++) Child(icons, "Icon" + i, false);
         }
         ui.FlyTextButton = Pool(ui.transform, "FlyTextButton");
-        foreach (string hidden in new[] { "WeaponsObj", "ExplosionObj", "ObjPurcher" }) Set(ui, hidden, Child(ui.transform, hidden, false));
+        foreach (string hidden in new[] { "WeaponsObj", "ExplosionObj", "ObjPurcher", "MenuGameObj", "ShopGameObj" }) Set(ui, hidden, Child(ui.transform, hidden, false));
         // The prices and counts that the scene shows before any purchase.
         foreach (var (field, text) in new[] {
             ("BigClipCoin", "500"), ("BigClipText", "6"), ("ShotUpgradeCoin", "800"),
@@ -98,7 +98,7 @@ public static class Scenes
         leaderboard.idLeaderboardIOS = "ios_high_level";
         Add<LeaderboardAndroid>("LeaderboardAndroid").idLeaderboard = "leaderboard_score_max";
         Add<FBAPI>("FBAPI").linkStore = "https://play.google.com/store/apps/details?id=com.example.shooter";
-        Add<AdmodADS>("AdmodADS");
+        Ads();
         Add<AnalyticADR>("AnalyticADR");
         Add<AlalyticAPI>("AlalyticAPI");
     }
@@ -121,7 +121,7 @@ public static class Scenes
         Fill(score);
 
         Fill(Add<ManagerItem>("ManagerItem"));
-        Add<AdmodADS>("AdmodADS");
+        Ads();
     }
 
     /// <summary>The music object comes along from StartGame; a level started directly makes it.</summary>
@@ -131,6 +131,18 @@ public static class Scenes
         MusicManager music = Add<MusicManager>("MusicManager", "musicmanager");
         music.canvasSetting = Child(music.transform, "canvasSetting", false);
         Fill(music);
+    }
+
+    /// <summary>The ad unit ids are inspector values, so they are set before Awake requests the ads.</summary>
+    static void Ads()
+    {
+        var ads = new GameObject("AdmodADS");
+        ads.SetActive(false);
+        AdmodADS admod = ads.AddComponent<AdmodADS>();
+        admod.fullBaner = "ca-app-pub-1234567890123456/1111111111";
+        admod.Baner = "ca-app-pub-1234567890123456/2222222222";
+        admod.BanerVideo = "ca-app-pub-1234567890123456/3333333333";
+        ads.SetActive(true);
     }
 
     static T Add<T>(string name, string tag = "Untagged") where T : Component =>

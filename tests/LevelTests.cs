@@ -62,6 +62,7 @@ public class LevelTests
         Assert.Equal(3, World.Pref("openlevel"));
         Assert.Equal(350, World.Pref("coinsum"));
         World.Run("BackMenuGame", "FightOpenLevel");
+        Assert.Equal(0.099f, UIStartGame.Instance.myScrollRect.horizontalNormalizedPosition, 3);
         Assert.Contains("SetTrigger fight", World.Run("OpenLevel:4"));
         Assert.Equal(350, World.Pref("coinsum"));
     }
@@ -101,8 +102,8 @@ public class LevelTests
     public void InterstitialAndBannerAreShown()
     {
         World.Launch("level1");
-        Assert.Contains("Interstitial", World.Run("ShowFullBaner"));
-        Assert.Contains("Interstitial", World.Run("ShowFullBaner"));
+        Assert.Contains("Interstitial ca-app-pub-", World.Run("ShowFullBaner"));
+        Assert.Contains("Interstitial ca-app-pub-", World.Run("ShowFullBaner"));
         string banner = World.Run("RequestBanner", "ShowBaner", "Hidebaner");
         Assert.Contains("shown at Bottom", banner);
         Assert.Contains("hidden", banner);

@@ -57,13 +57,28 @@ namespace UnityEngine
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        public void SetActive(bool value) => active = value;
+        /// <summary>Showing an object wakes the components that were added while it was hidden.</summary>
+        public void SetActive(bool value)
+        {
+            active = value;
+            if (activeInHierarchy) Wake();
+        }
+
+        void Wake()
+        {
+            foreach (Component component in components.Where(c => !c.awoken).ToList())
+            {
+                component.awoken = true;
+                Engine.Call(component, "Awake");
+            }
+            foreach (Transform child in transform) if (child.gameObject.active) child.gameObject.Wake();
+        }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        /// <summary>Awake runs at once when the object is active.</summary>
+        /// <summary>Awake runs at once when the object is active, else when it is shown.</summary>
         public Component AddComponent(Type componentType)
         {
             var component = (Component)Activator.CreateInstance(componentType);
@@ -71,7 +86,7 @@ namespace UnityEngine
             component.name = name;
             components.Add(component);
             Engine.live.Add(component);
-            if (activeInHierarchy) Engine.Call(component, "Awake");
+            if (activeInHierarchy) Wake();
             return component;
         }
 
@@ -91,6 +106,7 @@ namespace UnityEngine
 
     public class Component : Object
     {
+        internal bool awoken;
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
 
