@@ -52,6 +52,11 @@ public class AdmodADS : MonoBehaviour {
 
     private void RequestInterstitial()
     {
+        // Release the previous InterstitialAd, shown or not, before making a new one.
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
         // Initialize an InterstitialAd.
         interstitial = new InterstitialAd(fullBaner);
 

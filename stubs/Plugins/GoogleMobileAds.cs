@@ -62,6 +62,12 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Console.WriteLine("Interstitial " + adUnitId + " shown");
         }
+
+        public void Destroy()
+        {
+            loaded = false;
+            Console.WriteLine("Interstitial " + adUnitId + " destroyed");
+        }
     }
 
     public class RewardBasedVideoAd
